@@ -22,13 +22,13 @@ public class Ads : MonoBehaviour {
 	}
 
 	public void AddScore () {
-		Social.ReportScore (totalHunter, leaderboardId, success => Debug.Log ("Score reported: " + success));
+		Social.ReportScore (totalHunter, leaderboardId, success => { });
 	}
 
 	public void AchievementsControl (int catched) {
 		for (int i = 0; i < achievementIds.Length; i++) {
 			if (catched >= achievementCatches [i]) {
-				Social.ReportProgress (achievementIds [i], 100.0, success => Debug.Log ("Achievement reported: " + success));
+				Social.ReportProgress (achievementIds [i], 100.0, success => { });
 			}
 		}
 	}

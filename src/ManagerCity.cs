@@ -601,6 +601,7 @@ public class ManagerCity : MonoBehaviour {
 			point.transform.localEulerAngles.y,
 			point.transform.localEulerAngles.z);
 		GameObject pix=Instantiate(pixel,point.transform.position,Quaternion.Euler(point.transform.eulerAngles)) as GameObject;
+		pix.transform.parent=sceneCity.transform;
 	}
 	/// <summary>
 	/// Writes all progress and then leaves the scene. Catched cubemons and unlocked players are

@@ -85,6 +85,8 @@ public class PocketBall : MonoBehaviour {
 				case TouchPhase.Began:
 					directionChosen = false;
 					startPos = touch.position;
+					timeTouch = 0;
+					direction = Vector2.zero;
 					inTimeTouch = true;
 					break;
 				case TouchPhase.Moved:
@@ -131,8 +133,7 @@ public class PocketBall : MonoBehaviour {
 			this.managerCatch.panelDontTouch.SetActive (true);
 		}
 		if (inTimeTouch) {
-			// timeTouch is never reset in the shown code, so once one touch passes 0.2 s, later
-			// short touches also pass the time test.
+			// timeTouch counts the current touch only: Began starts it afresh, with the direction.
 			timeTouch += Time.deltaTime;
 		}
 		if (rotateNow) {

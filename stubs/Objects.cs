@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine {
 	public class Object {
@@ -55,6 +56,8 @@ namespace UnityEngine {
 				if (c is T found) return found;
 			return default;
 		}
+
+		public T[] GetComponents<T> () => components.OfType<T> ().ToArray ();
 
 		public T GetComponentInChildren<T> () {
 			T[] all = GetComponentsInChildren<T> ();
