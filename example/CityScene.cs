@@ -236,6 +236,7 @@ public static class CityScene {
 		Btn ("NotSave", mc.panel_Dead, "ManagerCity.DeadNotSave");
 		mc.panelVideo = Add<Image> ("PanelVideo", ui).gameObject;
 		mc.textResult = Label ("TextResult", mc.panelVideo);
+		mc.panelVideo.SetActive (false);
 	}
 
 	static void BuildPrefabs (ManagerCity mc) {
