@@ -77,9 +77,9 @@ public static class Session {
 			Host.Frame ();
 			break;
 		case "hit":
-			Collider ball = Find<PocketBall> ().GetComponent<Collider> ();
-			Host.Contact (ball, Tagged (w [1]), true);
-			Host.Contact (ball, Tagged (w [1]), false);
+			Collider ball = Find<PocketBall> ().GetComponent<Collider> (), met = Tagged (w [1]);
+			Host.Contact (ball, met, true);
+			Host.Contact (ball, met, false);
 			Host.Frame ();
 			break;
 		case "tilt":
