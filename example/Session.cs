@@ -49,11 +49,8 @@ public static class Session {
 			Host.Frame ();
 			break;
 		case "tap":
-			GameObject target = Host.objects.FirstOrDefault (g => g.activeInHierarchy && g.GetComponents<MonoBehaviour> ().Any (b => b.GetType ().Name == w [1]));
-			if (target == null) {
-				Console.WriteLine ("  nothing to tap: no " + w [1] + " is shown");
-				break;
-			}
+			GameObject target = WithScript (w [0], w [1]);
+			if (target == null) break;
 			Host.Tap (target);
 			Touch (TouchPhase.Began, 0f, 0f);
 			Touch (TouchPhase.Ended, 0f, 0f);
@@ -65,19 +62,27 @@ public static class Session {
 			for (int f = 1; f < frames; f++)
 				Touch (TouchPhase.Moved, Number (w [1]) * f / (frames - 1), Number (w [2]) * f / (frames - 1));
 			Touch (TouchPhase.Ended, Number (w [1]), Number (w [2]));
+			// A throw chosen in Update is applied by the next frame's FixedUpdate.
+			Host.Frame ();
 			break;
 		case "key":
 			if (w [1] == "Jump") Host.buttonsDown.Add ("Jump");
 			else Host.keys.Add (Enum.Parse<KeyCode> (w [1]));
 			Host.Frame ();
+			// As after a swipe, the next frame's FixedUpdate applies a Jump throw.
+			Host.Frame ();
 			break;
 		case "enter":
 		case "leave":
-			Host.Contact (Find<PlayerController> ().GetComponent<Collider> (), Tagged (w [1]), w [0] == "enter");
+			GameObject player = Tagged (w [0], "Player"), reached = Tagged (w [0], w [1]);
+			if (player == null || reached == null) break;
+			Host.Contact (player.GetComponent<Collider> (), reached.GetComponent<Collider> (), w [0] == "enter");
 			Host.Frame ();
 			break;
 		case "hit":
-			Collider ball = Find<PocketBall> ().GetComponent<Collider> (), met = Tagged (w [1]);
+			GameObject thrown = WithScript (w [0], "PocketBall"), hit = Tagged (w [0], w [1]);
+			if (thrown == null || hit == null) break;
+			Collider ball = thrown.GetComponent<Collider> (), met = hit.GetComponent<Collider> ();
 			Host.Contact (ball, met, true);
 			Host.Contact (ball, met, false);
 			Host.Frame ();
@@ -107,7 +112,16 @@ public static class Session {
 	/// <summary>The first scene object with that component, shown or not.</summary>
 	public static T Find<T> () => Host.objects.SelectMany (g => g.GetComponents<T> ()).FirstOrDefault ();
 
-	static Collider Tagged (string tag) => GameObject.FindGameObjectWithTag (tag).GetComponent<Collider> ();
+	/// <summary>The first shown object that fits; when there is none, the action says so.</summary>
+	static GameObject Shown (string action, string what, Func<GameObject, bool> fits) {
+		GameObject found = Host.objects.FirstOrDefault (g => g.activeInHierarchy && fits (g));
+		if (found == null) Console.WriteLine ("  nothing to " + action + ": no " + what + " is shown");
+		return found;
+	}
+
+	static GameObject Tagged (string action, string tag) => Shown (action, tag, g => g.tag == tag);
+
+	static GameObject WithScript (string action, string type) => Shown (action, type, g => g.GetComponents<MonoBehaviour> ().Any (b => b.GetType ().Name == type));
 
 	static float Number (string text) => float.Parse (text, CultureInfo.InvariantCulture);
 

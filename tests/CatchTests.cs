@@ -38,12 +38,13 @@ public class CatchTests : Play {
 	[Fact]
 	public void A_swipe_up_throws_and_the_ball_comes_back_on_landing_or_goes_when_none_is_left () {
 		Meet (2, 0, 0, 0);
-		Do ("swipe 0 400", "wait 0.1");
+		Do ("swipe 0 400");
 		Assert.Equal (1, City.cantPokeball [0]);
 		Assert.True (Ball.GetComponent<Rigidbody> ().velocity.y > 0);
 		Do ("hit Ground");
 		Assert.Equal (GameObject.FindGameObjectWithTag ("PokeballPos").transform.position, Ball.transform.position);
-		Do ("swipe 0 400", "wait 0.1", "hit Ground", "wait 0.1");
+		Assert.True (Ball.GetComponent<Rigidbody> ().isKinematic);
+		Do ("swipe 0 400", "hit Ground");
 		Assert.Null (Ball);
 		Assert.True (Catch.textBuyCubeballs.activeSelf);
 	}
@@ -53,8 +54,9 @@ public class CatchTests : Play {
 		Meet (3, 0, 0, 0);
 		Do ("swipe 0 400", "wait 0.1", "hit Ground", "tap PocketBall", "swipe 300 100", "wait 0.1");
 		Assert.Equal (2, City.cantPokeball [0]);
-		Do ("hit Ground", "key Jump", "wait 0.1");
+		Do ("hit Ground", "key Jump", "hit Ground");
 		Assert.Equal (1, City.cantPokeball [0]);
+		Assert.True (Ball.GetComponent<Rigidbody> ().isKinematic);
 	}
 
 	[Fact]
@@ -62,7 +64,7 @@ public class CatchTests : Play {
 		Meet (2, 0, 0, 0);
 		int kind = City.numberPixel, point = City.numberPoint;
 		Ball.maxRandomCatch = 4;
-		Do ("swipe 0 400", "wait 0.1", "hit EnemyColliderCatch", "wait 14.1");
+		Do ("swipe 0 400", "hit EnemyColliderCatch", "wait 14.1");
 		Assert.Equal ((1, 1, 0), (City.hunter, City.cubemonsCatched, City.contPixEnPantalla));
 		Assert.True (City.Btn_cubemon [kind].interactable);
 		Assert.False (City.pointsInUse [point]);
