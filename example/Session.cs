@@ -138,13 +138,19 @@ public static class Session {
 			Call (handler);
 			return;
 		}
-		KeyValuePair<GameObject, string[]> pressed = buttons.Find (b => b.Key.activeInHierarchy && b.Key.GetComponent<Button> ().interactable);
+		KeyValuePair<GameObject, string[]> pressed = buttons.Find (b => b.Key.activeInHierarchy && b.Key.GetComponent<Button> ().interactable && !SlidAway (b.Key));
 		if (pressed.Key == null) {
 			Console.WriteLine ("  the button of " + handler + " is hidden or disabled");
 			return;
 		}
 		foreach (string call in pressed.Value)
 			Call (call);
+	}
+
+	/// <summary>A button on a panel that its animator has slid out of view.</summary>
+	static bool SlidAway (GameObject button) {
+		Animator panel = button.GetComponentInParent<Animator> ();
+		return panel != null && !panel.GetBool ("Show") && !panel.GetBool ("MenuOn");
 	}
 
 	static void Call (string handler) {

@@ -131,7 +131,7 @@ public class CityTests : Play {
 	[Fact]
 	public void The_city_shop_sells_what_the_cash_covers_and_a_video_pays_500 () {
 		City.cantCash = 100;
-		Do ("click ManagerCity.ButtonShop true", "click ManagerCity.ShopBuy 2");
+		Do ("click ManagerCity.ButtonShop true", "click ManagerCity.ShopBuy 2", "click ManagerCity.ConfirmBuy");
 		Assert.True (Shown ("PanelShopCity"));
 		Assert.False (Shown ("PanelBuyCity"));
 		Assert.Equal (new[] { true, true, false, false, false, true }, City.btn_ShopBuy.Select (b => b.GetComponent<Button> ().interactable));
@@ -143,7 +143,7 @@ public class CityTests : Play {
 
 	[Fact]
 	public void A_skipped_or_failed_video_pays_nothing () {
-		Do ("ad skipped", "click ManagerCity.ShopBuy 5", "click ManagerCity.ConfirmBuy", "wait 3");
+		Do ("click ManagerCity.ButtonShop true", "ad skipped", "click ManagerCity.ShopBuy 5", "click ManagerCity.ConfirmBuy", "wait 3");
 		Assert.Equal (("Video was skipped", 0), (City.textResult.text, City.cantCash));
 		Meet ();
 		Do ("click ManagerCatch.ButtonShop true", "ad failed", "click ManagerCatch.ShopBuy 4", "click ManagerCatch.ConfirmBuy", "wait 3");
