@@ -7,7 +7,7 @@ using System.Text.Json;
 
 namespace UnityEngine {
 	public static class Application {
-		static string dataPath = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData), "Cubemon");
+		static string dataPath = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Cubemon");
 
 		/// <summary>A folder the host or a test may set.</summary>
 		public static string persistentDataPath {
