@@ -147,9 +147,9 @@ public static class Session {
 			Call (call);
 	}
 
-	/// <summary>A button on a panel that its animator has slid out of view.</summary>
-	static bool SlidAway (GameObject button) {
-		Animator panel = button.GetComponentInParent<Animator> ();
+	/// <summary>On a panel that its animator has slid out of view.</summary>
+	static bool SlidAway (GameObject g) {
+		Animator panel = g.GetComponentInParent<Animator> ();
 		return panel != null && !panel.GetBool ("Show") && !panel.GetBool ("MenuOn");
 	}
 
@@ -183,7 +183,7 @@ public static class Session {
 		Console.WriteLine ("  cash " + mc.cantCash + ", keys " + mc.cantKey + ", cubeballs " + string.Join ("/", mc.cantPokeball)
 			+ ", food " + string.Join ("/", mc.cantItems) + ", health " + mc.player.GetComponent<PlayerController> ().curHealth
 			+ ", cubemons in the city " + mc.contPixEnPantalla);
-		IEnumerable<GameObject> shown = Host.objects.Where (g => g.activeInHierarchy);
+		IEnumerable<GameObject> shown = Host.objects.Where (g => g.activeInHierarchy && !SlidAway (g));
 		Console.WriteLine ("  texts: " + string.Join (" | ", shown.SelectMany (g => g.GetComponents<Text> ()).Where (t => t.enabled && t.text != "").Select (t => t.text.Replace ("\n", " "))));
 		Console.WriteLine ("  disabled buttons: " + string.Join (", ", shown.SelectMany (g => g.GetComponents<Button> ()).Where (b => !b.interactable).Select (b => b.name)));
 	}
