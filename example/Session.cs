@@ -112,16 +112,16 @@ public static class Session {
 	/// <summary>The first scene object with that component, shown or not.</summary>
 	public static T Find<T> () => Host.objects.SelectMany (g => g.GetComponents<T> ()).FirstOrDefault ();
 
-	/// <summary>The first shown object that fits; when there is none, the action says so.</summary>
-	static GameObject Shown (string action, string what, Func<GameObject, bool> fits) {
-		GameObject found = Host.objects.FirstOrDefault (g => g.activeInHierarchy && fits (g));
+	/// <summary>The object found; when there is none, the action says so.</summary>
+	static GameObject Shown (string action, string what, GameObject found) {
 		if (found == null) Console.WriteLine ("  nothing to " + action + ": no " + what + " is shown");
 		return found;
 	}
 
-	static GameObject Tagged (string action, string tag) => Shown (action, tag, g => g.tag == tag);
+	static GameObject Tagged (string action, string tag) => Shown (action, tag, GameObject.FindGameObjectWithTag (tag));
 
-	static GameObject WithScript (string action, string type) => Shown (action, type, g => g.GetComponents<MonoBehaviour> ().Any (b => b.GetType ().Name == type));
+	static GameObject WithScript (string action, string type) =>
+		Shown (action, type, Host.objects.FirstOrDefault (g => g.activeInHierarchy && g.GetComponents<MonoBehaviour> ().Any (b => b.GetType ().Name == type)));
 
 	static float Number (string text) => float.Parse (text, CultureInfo.InvariantCulture);
 
