@@ -186,7 +186,7 @@ public class ManagerCatch : MonoBehaviour {
 		// Gravity is switched off so the creature stays floating at zoomObj instead of falling.
 		actualPixelmon.GetComponent<Rigidbody> ().useGravity = false;
 		actualPixelmon.transform.position = zoomObj.position;
-		actualPixelmon.transform.rotation = Quaternion.Euler(actualPixelmon.transform.rotation.x, actualPixelmon.transform.rotation.x - 180, actualPixelmon.transform.rotation.z);
+		actualPixelmon.transform.rotation = Quaternion.Euler(actualPixelmon.transform.eulerAngles.x, actualPixelmon.transform.eulerAngles.y - 180, actualPixelmon.transform.eulerAngles.z);
 		actualPixelmon.transform.parent = zoomObj;//hacemos que sea hijo de zoomObj
 	}
 
@@ -412,10 +412,12 @@ public class ManagerCatch : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Hides the ball while a photo is taken and shows it again afterwards.
+	/// Hides the ball, if there is one, while a photo is taken and shows it again afterwards.
 	/// </summary>
 	public void TakePhoto(bool active) {
-		actualPokeball.SetActive (!active);
+		if (actualPokeball != null) {
+			actualPokeball.SetActive (!active);
+		}
 	}
 
 }

@@ -384,6 +384,8 @@ public class ManagerCity : MonoBehaviour {
 		// instead of 5.
 		if (totalTimeGame >= 4800) 
 		{
+			t1 = 50;
+			t2 = 120;
 			maxCubemons = 4;
 		}
 
@@ -742,6 +744,7 @@ public class ManagerCity : MonoBehaviour {
 				} else {
 					img_Inventory [p].enabled = true;
 				}
+				text_Inventory [p].text = " X " + cantCash.ToString ();
 			}
 		}
 	}
@@ -1170,15 +1173,17 @@ public class ManagerCity : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Stores a play time of 1 at once, so the tutorial does not reappear even if this session
-	/// never reaches SaveData.
+	/// In a first game, stores a play time of 1 at once, so the tutorial does not reappear even if
+	/// this session never reaches SaveData. A saved play time is kept.
 	/// </summary>
 	public void Tutorial(bool active)
 	{
 		PlaySound ();
 		panelTutorial.SetActive (active);
 		posTutorial = 0;
-		PlayerPrefs.SetFloat ("TotalTime", 1);
+		if (PlayerPrefs.GetFloat ("TotalTime") == 0) {
+			PlayerPrefs.SetFloat ("TotalTime", 1);
+		}
 	}
 	/// <summary>
 	/// After the last page the close button appears. Further taps then cycle through pages 1

@@ -117,7 +117,7 @@ public class PocketBall : MonoBehaviour {
 
 			if (comeBackCenter && llegoPtoCentro == false) {
 				transform.position = Vector3.Lerp (transform.position, managerCatch.posCentro.position, Time.deltaTime *8);
-				transform.rotation = Quaternion.Lerp (transform.rotation, managerCatch.posCentro.transform.rotation, Time.time *8);
+				transform.rotation = Quaternion.Lerp (transform.rotation, managerCatch.posCentro.transform.rotation, Time.deltaTime *8);
 				Vector3 d = transform.position-managerCatch.posCentro.position;
 				if (d.magnitude < 0.06) {
 					llegoPtoCentro = true;
@@ -326,9 +326,9 @@ public class PocketBall : MonoBehaviour {
 			// Destroy takes effect at frame end, so the rest of this coroutine still runs this
 			// frame.
 			Destroy (gameObject);
-			// Only creatures not yet unlocked are added, so catching one again does not count
-			// twice.
-			if (PlayerPrefs.GetInt ("CubemonUnlocked" + managerCity.numberPixel) == 0) {
+			// Only creatures neither unlocked in a save nor catched earlier in this session are added,
+			// so catching one again does not count twice.
+			if (PlayerPrefs.GetInt ("CubemonUnlocked" + managerCity.numberPixel) == 0 && !managerCity.listCubemonCatched.Contains (managerCity.numberPixel)) {
 				managerCity.listCubemonCatched.Add (managerCity.numberPixel);
 				managerCity.cubemonsCatched++;
 				managerCity.CubemonData (managerCity.numberPixel);

@@ -61,6 +61,10 @@ public class SaveScreen : MonoBehaviour {
 	IEnumerator Capture () {
 		// ReadPixels needs the frame fully rendered, so the copy waits for the end of the frame.
 		yield return new WaitForEndOfFrame ();
+		// The texture of the last shot is released before a new one is made.
+		if (screenTexture != null) {
+			Destroy (screenTexture);
+		}
 		screenTexture = new Texture2D (Screen.width, Screen.height, TextureFormat.RGB24, true);
 		screenTexture.ReadPixels (new Rect (0, 0, Screen.width, Screen.height), 0, 0);
 		screenTexture.Apply ();
@@ -88,8 +92,9 @@ public class SaveScreen : MonoBehaviour {
 		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
 		intentObject.Call<AndroidJavaObject>("setType", "text/plain");
 		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");
-		// The later setType replaces the earlier one, so the intent is sent as image/jpeg.
-		intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+		// The later setType replaces the earlier one, so the intent is sent as image/png, the
+		// format the shot is saved in.
+		intentObject.Call<AndroidJavaObject>("setType", "image/png");
 		AndroidJavaClass unity =new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 		currentActivity.Call("startActivity", intentObject);

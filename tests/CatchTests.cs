@@ -72,6 +72,14 @@ public class CatchTests : Play {
 		Assert.True (Recorded ("video shown: default placement"));
 		Do ("click ManagerCity.CloseCubemonData");
 		Assert.True (City.sceneCity.activeSelf && !City.sceneCatch.activeSelf);
+		// The same kind catched again before a save counts once.
+		Do ("wait 31");
+		foreach (Pixelmon other in City.sceneCity.GetComponentsInChildren<Pixelmon> ())
+			other.numPixel = kind;
+		Meet (1, 0, 0, 0);
+		Ball.maxRandomCatch = 4;
+		Do ("swipe 0 400", "hit EnemyColliderCatch", "wait 14.1");
+		Assert.Equal ((2, 1, 1), (City.hunter, City.cubemonsCatched, City.listCubemonCatched.Count));
 	}
 
 	[Fact]

@@ -54,8 +54,12 @@ public class CityTests : Play {
 	}
 
 	[Fact]
-	public void After_4800_seconds_of_play_at_most_four_cubemons_appear () {
+	public void After_4800_seconds_of_play_cubemons_come_50_to_120_s_apart_and_at_most_four () {
 		City.totalTimeGame = 4800;
+		for (int s = 0; s < 30 && City.contPixEnPantalla < 2; s++)
+			Do ("wait 1");
+		Do ("wait 48");
+		Assert.Equal (2, City.contPixEnPantalla);
 		Do ("wait 400");
 		Assert.Equal (4, City.contPixEnPantalla);
 	}

@@ -7,12 +7,19 @@ public class ShareAndLeaveTests : Play {
 	[Fact]
 	public void A_photo_writes_a_PNG_and_opens_the_share_panel () {
 		SaveScreen photo = Session.Find<SaveScreen> ();
+		Meet ();
+		Do ("click SaveScreen.TakePhoto true");
+		Assert.True (photo.btn_Photo.activeSelf);
+		Do ("click SaveScreen.TakePhoto false", "click ManagerCatch.Back");
 		Meet (1, 0, 0, 0);
 		Do ("click SaveScreen.ButtonScreenShot", "click SaveScreen.TakePhoto true");
 		Assert.False (Ball.gameObject.activeSelf);
 		Do ("click SaveScreen.ButtonScreenShot");
 		Assert.Equal (new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes (Assert.Single (Directory.GetFiles (folder, "*.png"))).Take (4));
 		Assert.True (photo.panelShare.activeSelf);
+		Texture first = photo.imageShot.texture;
+		Do ("click SaveScreen.ClosePanelShare", "click SaveScreen.ButtonScreenShot");
+		Assert.True (first.destroyed && !photo.imageShot.texture.destroyed);
 		Do ("click SaveScreen.ClosePanelShare", "click SaveScreen.TakePhoto false");
 		Assert.False (photo.panelShare.activeSelf);
 		Assert.True (Ball.gameObject.activeSelf);
@@ -24,7 +31,7 @@ public class ShareAndLeaveTests : Play {
 		Do ("click SaveScreen.TakePhoto true", "click SaveScreen.ButtonScreenShot", "click SaveScreen.ShareImage");
 		string png = Directory.GetFiles (folder, "*.png") [0];
 		Assert.Contains (Host.records, r => r.StartsWith ("intent started: android.content.Intent setAction(ACTION_SEND)")
-			&& r.Contains ("putExtra(EXTRA_STREAM, android.net.Uri parse(file://" + png + "))") && r.EndsWith ("setType(image/jpeg)"));
+			&& r.Contains ("putExtra(EXTRA_STREAM, android.net.Uri parse(file://" + png + "))") && r.EndsWith ("setType(image/png)"));
 	}
 
 	[Fact]
