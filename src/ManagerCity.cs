@@ -269,7 +269,7 @@ public class ManagerCity : MonoBehaviour {
 		zoomCamera.enabled=false;
 		vuelvo = false;
 
-		//Cron√≥metro Generar aleatoriamente mascotas 
+		//Cronómetro Generar aleatoriamente mascotas 
 		tiempo = Random.Range(0, 30);
 
 		//Creacion de Mascotas
