@@ -505,7 +505,7 @@ public class ManagerCity : MonoBehaviour {
 	/// </summary>
 	public void CreatePixelmon()
 	{
-		int a=(int)(Random.Range(0,cubemons.Length));
+		int a=Random.Range(0,cubemons.Length);
 		GameObject pixel = cubemons [a];
 		// The index and point are written on the prefab before Instantiate, so the clone carries
 		// them. The point is written after UbicarPixelmon has chosen it.
@@ -529,8 +529,7 @@ public class ManagerCity : MonoBehaviour {
 		contPixEnPantalla++;
 		// Float overload, so the next spawn comes after any time in [t1, t2]. For example, with
 		// the defaults the delay falls between 5 and 30 seconds.
-		float time=Random.Range(t1,t2);
-		tiempo = time;
+		tiempo = Random.Range(t1,t2);
 	}
 	/// <summary>
 	/// Each box point independently has a 1 in 2 chance (Random.Range(0,2) is 0 or 1) of getting a
@@ -577,10 +576,10 @@ public class ManagerCity : MonoBehaviour {
 	/// </summary>
 	private void UbicarPixelmon()
 	{
-		pointUse= (int)(Random.Range(0,pointsCreatePixelmon.Length));
+		pointUse= Random.Range(0,pointsCreatePixelmon.Length);
 		while(pointsInUse[pointUse])
 		{
-			pointUse= (int)(Random.Range(0,pointsCreatePixelmon.Length));
+			pointUse= Random.Range(0,pointsCreatePixelmon.Length);
 		}
 		pointsInUse[pointUse] = true;
 	}
