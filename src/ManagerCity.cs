@@ -543,8 +543,8 @@ public class ManagerCity : MonoBehaviour {
 			if (x == 1) 
 			{
 				int a = Random.Range (0, box.Length);
-				GameObject pix = Instantiate (box [a], pointsCreateBox [c].transform.position, Quaternion.Euler(pointsCreateBox [c].transform.eulerAngles)) as GameObject;
-				pix.transform.parent=sceneCity.transform;
+				GameObject newBox = Instantiate (box [a], pointsCreateBox [c].transform.position, Quaternion.Euler(pointsCreateBox [c].transform.eulerAngles)) as GameObject;
+				newBox.transform.parent=sceneCity.transform;
 			}
 		}
 
